@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 
 namespace Bellanex.RestClient
@@ -16,9 +17,14 @@ namespace Bellanex.RestClient
 
         public IEnumerable<string> GetHeaderValues(string name)
         {
-            // GetValues throws when the header is missing, and only response headers are searched,
-            // not content headers.
-            return _HttpWebResponse.Headers.GetValues(name);
+            // Response headers are searched first, then content headers; a missing header gives no
+            // values.
+            IEnumerable<string> values;
+            if (_HttpWebResponse.Headers.TryGetValues(name, out values) || _HttpWebResponse.Content.Headers.TryGetValues(name, out values))
+            {
+                return values;
+            }
+            return Enumerable.Empty<string>();
         }
 
     }

@@ -206,18 +206,20 @@ namespace Bellanex.RestClient
                     {
                         if (handler.Value.Item1 == typeof(string))
                         {
-                            // The handler gets the body as a string, and handler errors other than
-                            // JsonException pass through without disposing the messages.
+                            // The handler gets the body as a string; handler errors other than
+                            // JsonException pass through once the messages are disposed.
                             _responseContent = await _httpResponse.ReadContentAsStringAsync().ConfigureAwait(false);
                             try
                             {
                                 _result.Body = handler.Value.Item2(_responseContent);
                             }
-                            catch (JsonException ex)
+                            catch (Exception ex)
                             {
                                 _httpRequest.Dispose();
                                 if (_httpResponse != null)
                                     _httpResponse.Dispose();
+                                if (!(ex is JsonException))
+                                    throw;
                                 throw new SerializationException("Unable to deserialize the response.", _responseContent, ex);
                             }
                         }
@@ -229,11 +231,13 @@ namespace Bellanex.RestClient
                                 // until the response in the result is disposed.
                                 _result.Body = handler.Value.Item2(await _httpResponse.GetContentStreamAsync().ConfigureAwait(false));
                             }
-                            catch (JsonException ex)
+                            catch (Exception ex)
                             {
                                 _httpRequest.Dispose();
                                 if (_httpResponse != null)
                                     _httpResponse.Dispose();
+                                if (!(ex is JsonException))
+                                    throw;
                                 // Here the stream path never reads the content as a string, so the
                                 // exception carries no response text.
                                 throw new SerializationException("Unable to deserialize the response.", _responseContent, ex);
@@ -241,7 +245,9 @@ namespace Bellanex.RestClient
                         }
                         else
                         {
-                            // This throws without disposing the request or the response.
+                            // The caller never gets the messages, so both are disposed first.
+                            _httpRequest.Dispose();
+                            _httpResponse.Dispose();
                             throw new Exception("Unknown Type of ResponseHandler");
                         }
                     }
