@@ -146,7 +146,7 @@ namespace Bellanex.RestClient
             if (_requestContent != null && _requestContent.RequestStream != null && _requestContent.RequestStream.Length > 0)
             {
                 // StreamContent reads the stream with a 32768-byte buffer.
-                httpWebRequest.Content = (HttpContent)new StreamContent(_requestContent.RequestStream, 32768);
+                httpWebRequest.Content = new StreamContent(_requestContent.RequestStream, 32768);
                 if (_requestContent.ContentType != null)
                 {
                     httpWebRequest.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(_requestContent.ContentType);
@@ -169,7 +169,7 @@ namespace Bellanex.RestClient
             var _httpResponse = new Bellanex.RestClient.HttpResponseMessage(httpWebResponse);
             var _statusCode = _httpResponse.StatusCode;
             cancellationToken.ThrowIfCancellationRequested();
-            var _responseContent = (string)null;
+            string _responseContent = null;
 
             // Any status with no registered handler is an error, including 2xx codes the caller
             // did not list.
