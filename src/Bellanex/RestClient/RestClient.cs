@@ -67,13 +67,11 @@ namespace Bellanex.RestClient
             Dictionary<string, string> queryParameters, string requestContent, 
             Dictionary<int, Tuple<Type, Func<object, object>>> responseHandlers, Dictionary<string, List<string>> customHeaders = null, CancellationToken cancellationToken = default(CancellationToken))
         {
-            var result = default(HttpOperationResponse<object>);
             using (var requestContentStream = new RequestContent(requestContent, null))
             {
                 // Call SendRequestWithHttpMessagesAsync with RequestContent
-                result = await this.SendRequestWithHttpMessagesAsync(apiName, apiVersion, method, queryParameters, requestContentStream, responseHandlers, customHeaders, cancellationToken).ConfigureAwait(false);
+                return await this.SendRequestWithHttpMessagesAsync(apiName, apiVersion, method, queryParameters, requestContentStream, responseHandlers, customHeaders, cancellationToken).ConfigureAwait(false);
             }
-            return result;
         }
 
         public async Task<HttpOperationResponse<object>> SendRequestWithHttpMessagesAsync(string apiName, string apiVersion, string method,
@@ -140,16 +138,15 @@ namespace Bellanex.RestClient
                     _httpRequest.Headers.AddHeader(header.Key, header.Value);
                 }
             }
-            var _requestContent = requestContent;
             // Empty or missing bodies send no content at all, so no Content-Type header goes out
             // either.
-            if (_requestContent != null && _requestContent.RequestStream != null && _requestContent.RequestStream.Length > 0)
+            if (requestContent != null && requestContent.RequestStream != null && requestContent.RequestStream.Length > 0)
             {
                 // StreamContent reads the stream with a 32768-byte buffer.
-                httpWebRequest.Content = new StreamContent(_requestContent.RequestStream, 32768);
-                if (_requestContent.ContentType != null)
+                httpWebRequest.Content = new StreamContent(requestContent.RequestStream, 32768);
+                if (requestContent.ContentType != null)
                 {
-                    httpWebRequest.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(_requestContent.ContentType);
+                    httpWebRequest.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(requestContent.ContentType);
                 }
             }
 
@@ -181,7 +178,7 @@ namespace Bellanex.RestClient
                 _responseContent = await _httpResponse.ReadContentAsStringAsync().ConfigureAwait(false);
                 // The exception holds copies in wrapper objects because both live messages are
                 // disposed just below.
-                ex.Request = httpWebRequest.CreateRestRequestMessageWrapper(_requestContent?.RequestSummary);
+                ex.Request = httpWebRequest.CreateRestRequestMessageWrapper(requestContent?.RequestSummary);
                 ex.Response = httpWebResponse.CreateRestResponseMessageWrapper(_responseContent);
                 _httpRequest.Dispose();
                 if (_httpResponse != null)
